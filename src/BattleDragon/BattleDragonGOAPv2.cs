@@ -107,9 +107,8 @@ namespace DraviZo.BattleDragon {
 			npc.agent.Stop();
 			battleDragonAI.AnimateIdling();
 			// The next hit is allowed only after Time.time passes timeToNextAttack. With
-			// attackDuration 2, a hit at t=10 sets it to 12. The frame times subtracted here bring
-			// it in a little.
-			if (Time.time > (timeToNextAttack-=Time.deltaTime)) {
+			// attackDuration 2, a hit at t=10 sets it to 12.
+			if (Time.time > timeToNextAttack) {
 				timeToNextAttack = Time.time + attackDuration;
 				ps.stats.health.value -= attackDamage;
 				// Set to attack

@@ -65,6 +65,8 @@ namespace DraviZo.Util {
 
             startParent = droppable.transform.parent;
             startPosition = droppable.transform.position;
+            // Read before reparenting: the index under startParent, applied back there after the drop.
+            startIndex = droppable.transform.GetSiblingIndex();
 
             // Reparents under a shared container so the item draws above its siblings while
             // dragged; the position is restored afterwards because reparenting can shift it.
@@ -74,9 +76,6 @@ namespace DraviZo.Util {
             // Stops the dragged item from catching the pointer raycast, so pointerEnter reports
             // what lies underneath, such as a DropArea, rather than the item itself.
             group.blocksRaycasts = false;
-            // Read after reparenting, so this is the index under the dragging container, which is
-            // then applied back under startParent.
-            startIndex = droppable.transform.GetSiblingIndex();
         }
 
         public void OnEndDrag(PointerEventData data) {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace DraviZo {
+	public class AllCompy : MonoBehaviour {
+	}
+}

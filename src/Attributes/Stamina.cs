@@ -1,0 +1,6 @@
+using DraviZo.Attributes.Abstract;
+
+namespace DraviZo.Attributes {
+	public class Stamina : MinMaxFloat {
+	}
+}
