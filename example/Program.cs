@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using DraviZo.GOAPv2;
 using DraviZo.BattleDragon;
-using DraviZo.Characters.Cat;
 using DraviZo.Util;
 
 namespace DraviZo.Example {
@@ -14,7 +13,7 @@ namespace DraviZo.Example {
 			return false;
 		}
 
-		static string Doing(BasicGoapAgent agent) {
+		public static string Doing(BasicGoapAgent agent) {
 			return agent.currentPlan == null || agent.currentPlan.Count == 0 ? "nothing" : agent.currentPlan.Peek().GetType().Name;
 		}
 

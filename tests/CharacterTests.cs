@@ -1,7 +1,6 @@
 using UnityEngine;
 using Xunit;
 using DraviZo.Attributes;
-using DraviZo.Attributes.Abstract;
 using DraviZo.Example;
 
 namespace DraviZo.Tests {

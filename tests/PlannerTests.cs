@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using DraviZo.GOAPv2;
@@ -11,10 +10,6 @@ using DraviZo.Example;
 
 namespace DraviZo.Tests {
 	public class PlannerTests {
-		static string Doing(BasicGoapAgent agent) {
-			return agent.currentPlan == null || agent.currentPlan.Count == 0 ? null : agent.currentPlan.Peek().GetType().Name;
-		}
-
 		[Fact]
 		public void DragonAndCatWanderWithinRangeAndWait() {
 			Host.LoadScene();
@@ -45,8 +40,8 @@ namespace DraviZo.Tests {
 					Assert.Equal(state, animators[i].GetInteger("State"));
 					if (state > 0) Assert.Equal(state == 2 ? 1.7f : 0.3f, agents[i].speed);
 				}
-				Assert.Equal("ActIdle", Doing(dragon));
-				Assert.Equal("ActIdle", Doing(cat));
+				Assert.Equal("ActIdle", Program.Doing(dragon));
+				Assert.Equal("ActIdle", Program.Doing(cat));
 			}
 			Assert.True(waits.Count >= 4);
 			Assert.All(waits, w => Assert.InRange(w, 2 - Host.FrameTime, 10 + Host.FrameTime));
@@ -64,12 +59,12 @@ namespace DraviZo.Tests {
 				hits.Add(Time.time);
 			};
 			Host.Frame();
-			Assert.Equal("ActChasePlayer", Doing(dragon));
+			Assert.Equal("ActChasePlayer", Program.Doing(dragon));
 			Assert.Equal(360, dragon.npc.fieldOfView.viewAngle);
 			Assert.Equal(50, dragon.npc.fieldOfView.viewRadius);
 			Assert.True(Host.RunUntil(delegate { return hits.Count == 1; }, 30));
 			Assert.True(Vector3.Distance(dragon.transform.position, player.transform.position) <= dragon.attackRange);
-			Assert.Equal("ActAttack", Doing(dragon));
+			Assert.Equal("ActAttack", Program.Doing(dragon));
 			Host.RunUntil(delegate { return false; }, 10);
 			Assert.Equal(5, hits.Count);
 			for (var i = 1; i < hits.Count; i++) Assert.InRange(hits[i] - hits[i - 1], dragon.attackDuration, dragon.attackDuration + 2 * Host.FrameTime);
@@ -90,14 +85,14 @@ namespace DraviZo.Tests {
 			Assert.False(dragon._hack_canRun);
 			Assert.True(Host.RunUntil(delegate { return first.stats.isDead; }, 30));
 			Host.RunUntil(delegate { return false; }, 1);
-			Assert.Equal("ActIdle", Doing(dragon));
+			Assert.Equal("ActIdle", Program.Doing(dragon));
 
 			second.transform.position = dragon.transform.position + dragon.transform.forward * 3;
 			Assert.True(Host.RunUntil(delegate { return second.stats.isDead; }, 60));
 			Assert.True(second.gameObject.activeSelf);
 			Assert.Same(first, dragon._hack_PlayerInStomach);
 			Host.Frame();
-			Assert.Equal("ActIdle", Doing(dragon));
+			Assert.Equal("ActIdle", Program.Doing(dragon));
 		}
 
 		[Fact]
@@ -110,10 +105,10 @@ namespace DraviZo.Tests {
 			player.transform.position = cat.transform.position + cat.transform.forward * 5;
 			Host.Frame();
 			Assert.Single(cat.character.fieldOfView.visibleTargets);
-			Assert.Equal("ActIdle", Doing(cat));
+			Assert.Equal("ActIdle", Program.Doing(cat));
 			cat.character.stats.health.value -= 10;
 			Host.Frame();
-			Assert.Equal("ActFleePlayer", Doing(cat));
+			Assert.Equal("ActFleePlayer", Program.Doing(cat));
 			Assert.Equal(2, cat.character.animator.GetInteger("State"));
 			Assert.Equal(1.7f, cat.character.agent.speed);
 		}
