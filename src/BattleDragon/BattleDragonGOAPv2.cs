@@ -78,8 +78,7 @@ namespace DraviZo.BattleDragon {
 		/// The attack is complete only when the first visible target is a dead player.
 		/// </summary>
 		bool IActAttack.IsComplete() {
-			var _npc = npc;
-			if (_npc != null && _npc.stats != null && _npc.fieldOfView != null && !_npc.stats.isDead && _npc.fieldOfView.visibleTargets.Count > 0) {
+			if (npc != null && npc.stats != null && npc.fieldOfView != null && !npc.stats.isDead && npc.fieldOfView.visibleTargets.Count > 0) {
 				var foundTarget = npc.fieldOfView.visibleTargets[0];
 				var ps = foundTarget.GetComponentInParent<PlayerInput_Compy>();
 				if (ps == null || ps.stats == null) return false;
@@ -89,8 +88,7 @@ namespace DraviZo.BattleDragon {
 		}
 
 		bool IActAttack.Perform() {
-			var _npc = npc;
-			if (_npc.stats == null || _npc.stats.isDead || _npc.fieldOfView == null || _npc.fieldOfView.visibleTargets.Count == 0) {
+			if (npc.stats == null || npc.stats.isDead || npc.fieldOfView == null || npc.fieldOfView.visibleTargets.Count == 0) {
 				return false;
 			}
 			if (((IActAttack)this).IsComplete()) return false;
@@ -137,7 +135,7 @@ namespace DraviZo.BattleDragon {
 			// During the chase the view widens to 50 units all round so the target stays in sight.
 			npc.fieldOfView.viewRadius = 50;
 			npc.fieldOfView.viewAngle = 360;
-			SetNavDestination(npc.fieldOfView.visibleTargets.ToArray()[0].transform.position);
+			SetNavDestination(npc.fieldOfView.visibleTargets[0].transform.position);
 			float dist = Vector3.Distance(transform.position, npc.agent.destination);
 			// It runs beyond 8 units with an empty stomach and walks beyond attackRange. Inside
 			// attackRange it stops.
