@@ -6,7 +6,7 @@ using DraviZo.Util;
 
 namespace DraviZo.Example {
 	/// <summary>
-	/// Plays each job in a scene of its own and prints what happens.
+	/// Plays each behaviour in a scene of its own and prints what happens.
 	/// </summary>
 	public static class Program {
 		static bool Never() {
